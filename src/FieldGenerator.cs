@@ -48,11 +48,11 @@ public class FieldGenerator {
     }
 
     public static void GroundComponentPlots(List<Plot> plots, GroundComponent prefab) {
-        RandomPlot(plots).SetGroundComponent(prefab);
+        RandomPlot(plots).SetGroundComponent(prefab, false);
     }
 
     public static void SurfaceComponentPlots(List<Plot> plots, SurfaceComponent prefab) {
-        RandomPlot(plots).SetSurfaceComponent(prefab);
+        RandomPlot(plots).SetSurfaceComponent(prefab, false);
     }
 
     public static void ZombiePlots(List<Plot> plots, Zombie zomb) {
@@ -96,7 +96,7 @@ public class FieldGenerator {
                 if(p.GetGroundComponent<Mine>() != null) {
                     continue;
                 }
-                p.SetGroundComponent(p.minePrefab);
+                p.SetGroundComponent(p.minePrefab, false);
                 // Neighbour counts must be current before the solver runs, because Scan reads
                 // p.nearbyMines.
                 foreach(Plot plt in Level.Field().GetNearbyNodes(p.X, p.Y)) {
@@ -148,7 +148,7 @@ public class FieldGenerator {
                 // next plot is tried as a replacement.
                 if(gg) {
                     //this mine layout was not OK, need to remove this mine and try again
-                    p.SetGroundComponent(null);
+                    p.SetGroundComponent(null, false);
                     foreach(Plot plt in Level.Field().GetNearbyNodes(p.X, p.Y)) {
                         plt.UpdateNearbyMines();
                     }

@@ -12,6 +12,10 @@ public class GameSettings : ScriptableObject {
 
     public static GameSettings g;
 
+    public static class PowerupFunctionSet {
+        public const int RiseOnlyOne = 1, RiseOnlyTwo = 2, RiseOnlyThree = 3, RiseOnlyFour = 4;
+    }
+
     public GameSettings.LevelSettings level;
 
     /// <summary>

@@ -126,7 +126,7 @@ public class Level : MonoBehaviour
 		
 		hudMaster = (HUDMaster) FindObjectOfType(typeof(HUDMaster));
 		
-		if(GameSettings.l.kind == GameSettings.GameKind.Puzzle) {
+		if(GameSettings.l.kind == GameSettings.LevelSettings.Kind.Puzzle) {
 			GameObject.Find("TheMaestro").GetComponent<Maestro>().PlaySong(Maestro.Kind.Puzzle);
 		} else {
 			GameObject.Find("TheMaestro").GetComponent<Maestro>().PlaySong(Maestro.Kind.Speed);

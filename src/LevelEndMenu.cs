@@ -343,7 +343,7 @@ public class LevelEndMenu : BaseMenu
 		
 		GUI.BeginGroup(detailsRect);
 				
-			if(GameSettings.l.kind == GameSettings.LevelSettings.Kind.Endless)
+			if(GameSettings.l.kind == GameSettings.LevelSettings.Kind.Puzzle)
 			{
 				GUI.Label(new Rect(0f,0f,detailsRect.width/2f,detailsRect.height/4f),"Mines Cleared",talliesHeaderText);
 				

@@ -100,17 +100,17 @@ public class LevelSegmentPattern : IEnumerable<LevelSegment>
 	public static LevelSegmentPattern EasyMines()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
 		return pattern;
 	}
 	
 	public static LevelSegmentPattern MineFlowShallow()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 0.5f, 0.1f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 0.11f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 0.11f, 1, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 1f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
+		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 0.5f, 0.1f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 0.11f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 0.11f, 1, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 5, 6, 10, 0.1f, 1f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
 		return pattern;
 	}
 
@@ -118,63 +118,63 @@ public class LevelSegmentPattern : IEnumerable<LevelSegment>
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
 		// Same four steps as MineFlowShallow with every segment length doubled from 5 to 10.
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.5f, 0.1f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 1f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.5f, 0.1f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 1f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
 		return pattern;
 	}
 	
 	public static LevelSegmentPattern OccasionalZombie()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Zombie ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.11f, 1f, 0.5f, LevelSegment.Kind.Gradient, 3 ) );
 		return pattern;
 	}
 	
 	public static LevelSegmentPattern OccasionalHardZombie()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.5f, 1f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.5f, 1f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 2f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Zombie ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.5f, 1f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.5f, 1f, 0.5f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 2f, 0.5f, 0.5f, LevelSegment.Kind.Gradient, 3 ) );
 		return pattern;
 	}
 	
 	public static LevelSegmentPattern ZombieLicious()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 10, 4, 10, 3, 1, 0.1f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
+		pattern.AddSegment( new LevelSegment( 10, 4, 10, 3, 1, 0.1f, 1, LevelSegment.Kind.Gradient, 0 ) );
 		return pattern;
 	}
 	
 	public static LevelSegmentPattern FatPath()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 5, 4, 6, 0.1f, 0.1f, 0.1f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 12, 14, 0.1f, 0.1f, 1, 0f, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 4, 6, 0.1f, 0.1f, 0.5f, 0f, LevelSegment.Kind.Gradient, Mine.Kind.Homing ) );
-		pattern.AddSegment( new LevelSegment( 5, 4, 6, 3, 1f, 0.1f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
+		pattern.AddSegment( new LevelSegment( 5, 4, 6, 0.1f, 0.1f, 0.1f, 1, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 12, 14, 0.1f, 0.1f, 1, 0f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 4, 6, 0.1f, 0.1f, 0.5f, 0f, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 5, 4, 6, 3, 1f, 0.1f, 1, LevelSegment.Kind.Gradient, 0 ) );
 		return pattern;
 	}
 	
 	public static LevelSegmentPattern WideAlternating()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 15, 6, 10, 0.5f, 0.65f, 0.6f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 15, 6, 10, 0.5f, 0.65f, 0.6f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 4, 6, 1, 1, 0.1f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 4, 6, 1, 1, 0.1f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
-		pattern.AddSegment( new LevelSegment( 10, 4, 6, 0.2f, 1, 0.1f, 1, LevelSegment.Kind.Gradient, Mine.Kind.Regular ) );
+		pattern.AddSegment( new LevelSegment( 15, 6, 10, 0.5f, 0.65f, 0.6f, 1, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 15, 6, 10, 0.5f, 0.65f, 0.6f, 1, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 4, 6, 1, 1, 0.1f, 1, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 4, 6, 1, 1, 0.1f, 1, LevelSegment.Kind.Gradient, 0 ) );
+		pattern.AddSegment( new LevelSegment( 10, 4, 6, 0.2f, 1, 0.1f, 1, LevelSegment.Kind.Gradient, 0 ) );
 		return pattern;
 	}
 	
 	public static LevelSegmentPattern ZombieWave()
 	{
 		LevelSegmentPattern pattern = new LevelSegmentPattern( Type.Linear );
-		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.6f, 1, 0.5f, LevelSegment.Kind.Gradient, Mine.Kind.Zombie ) );
+		pattern.AddSegment( new LevelSegment( 10, 6, 10, 0.1f, 0.6f, 1, 0.5f, LevelSegment.Kind.Gradient, 3 ) );
 		return pattern;
 	}		
 }

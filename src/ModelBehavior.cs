@@ -11,7 +11,8 @@ public class ModelBehavior : MonoBehaviour
 	// Use this for initialization
     public virtual void Awake()
     {
-        InitializeModel(modelReference);
+        if (modelReference != null)
+            InitializeModel(modelReference);
     }
 
     public void InitializeModel(GameObject prefab)

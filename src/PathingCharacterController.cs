@@ -98,7 +98,7 @@ public abstract class PathingCharacterController : CharacterControllerBase
     void UpdateController()
     {
         // Don't move unless the character is in its normal state.
-        if (character.characterState != Character.CharacterStates.normal)
+        if (character.characterState != Character.CharacterState.Traveling)
         {
             return;
         }

@@ -171,14 +171,14 @@ public class Zombie : Character
 	{
 		idleStartTime = Time.time;
 		// The delay is 0.5x to 1.5x the average; with 10, it is 5 to 15 seconds.
-		currentIdleDelay = Random.Range(averageIdleDelay * 0.5f, averageIdleDelay * 1.5f);
+		currentIdleDelay = UnityEngine.Random.Range(averageIdleDelay * 0.5f, averageIdleDelay * 1.5f);
 	}
 
 	public void StartIdle()
 	{
 		characterState = CharacterState.Idle;
 		idleStartTime = Time.time;
-		currentIdleDuration = Random.Range(averageIdleDuration * 0.5f, averageIdleDuration * 1.5f);
+		currentIdleDuration = UnityEngine.Random.Range(averageIdleDuration * 0.5f, averageIdleDuration * 1.5f);
 
 		if (idleSound != null && Level.TastiestTarget() != null)
 		{
