@@ -255,7 +255,9 @@ namespace UnityEngine
         static bool TryCopy(Type type, object value, Dictionary<Object, Object> map, out object result)
         {
             result = value;
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string)) return true;
+            // Like the engine, a serialized string, array, list or plain class is never null in a copy.
+            if (type == typeof(string)) { result = value ?? string.Empty; return true; }
+            if (type.IsPrimitive || type.IsEnum) return true;
             if (typeof(Object).IsAssignableFrom(type))
             {
                 Object o = value as Object, mapped;
@@ -268,8 +270,7 @@ namespace UnityEngine
             {
                 Type e = type.GetElementType();
                 if (type.GetArrayRank() != 1 || e.IsArray || !Serializable(e)) return false;
-                if (value == null) return true;
-                Array src = (Array)value, dst = Array.CreateInstance(e, src.Length);
+                Array src = (Array)value ?? Array.CreateInstance(e, 0), dst = Array.CreateInstance(e, src.Length);
                 for (int i = 0; i < src.Length; i++) { object v; TryCopy(e, src.GetValue(i), map, out v); dst.SetValue(v, i); }
                 result = dst; return true;
             }
@@ -277,17 +278,15 @@ namespace UnityEngine
             {
                 Type e = type.GetGenericArguments()[0];
                 if (!Serializable(e)) return false;
-                if (value == null) return true;
-                IList src = (IList)value, dst = (IList)Activator.CreateInstance(type);
+                IList src = (IList)value ?? new List<object>(), dst = (IList)Activator.CreateInstance(type);
                 foreach (object item in src) { object v; TryCopy(e, item, map, out v); dst.Add(v); }
                 result = dst; return true;
             }
             if (type.IsClass && type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type)
                 && !typeof(IEnumerable).IsAssignableFrom(type))
             {
-                if (value == null) return true;
                 object copy = Activator.CreateInstance(type);
-                CopyFields(value, copy, map);
+                if (value != null) CopyFields(value, copy, map);
                 result = copy; return true;
             }
             return false;
