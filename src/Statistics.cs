@@ -285,7 +285,7 @@ public class Statistics
 		// GRANT PROGRESS BASED ON CUMULATIVE PERFORMANCE INC LEVEL
 		if(LevelGet(IntStat.levelCompleted)==1)
 		{
-						if(GameSettings.l.kind == GameSettings.LevelSettings.Kind.Puzzle) // PATHOLOGICAL
+			if(GameSettings.l.kind == GameSettings.LevelSettings.Kind.Puzzle) // PATHOLOGICAL
 			{
 				// The ratio must be strictly greater than each threshold. With 100 mines
 				// generated, 99 cleared gives 0.99, which is not above 0.99, so that run cannot

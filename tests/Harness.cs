@@ -59,6 +59,52 @@ public sealed class Game : IDisposable
         Assert.Equal("main", Engine.LoadedLevel);
     }
 
+    /// The menu's test level (key L): ten rows of field, then the end cap.
+    public void StartTestLevel()
+    {
+        Run("seconds 8", "key L", "frames 5");
+        Assert.Equal("main", Engine.LoadedLevel);
+    }
+
+    public static Plot Plot(int x, int z) { return global::Level.Field().GetPlot(x, z); }
+    public static Inventory Inventory { get { return global::Level.GetInventory(); } }
+    public static Level Level { get { return (Level)UnityEngine.Object.FindObjectOfType(typeof(Level)); } }
+    public static IEnumerable<Plot> Plots
+    {
+        get { IEnumerator<Plot> e = FieldGraphNode.Root().GetEnumerator(); while (e.MoveNext()) yield return e.Current; }
+    }
+
+    /// Clicks the plot and runs frames until the player stands on it (at most 10 s).
+    public void WalkTo(int x, int z)
+    {
+        Run("tile " + x + " " + z);
+        for (int i = 0; i < 300 && global::Level.Player() != null && global::Level.Player().transform.position != Plot(x, z).transform.position; i++)
+            Run("frames 1");
+        Run("frames 2");
+    }
+
+    /// Walks to the home base: a free plot some rows ahead at a time, mines taken off as the field
+    /// grows, until the level is won.
+    public void WalkToHomeBase()
+    {
+        for (int step = 0; step < 30 && Game.Level.state == global::Level.GameState.PLAYING; step++)
+        {
+            ClearMines();
+            Vector3 at = global::Level.Player().transform.position;
+            Plot home = Plots.FirstOrDefault(p => p.GetSurfaceComponent<HomeBase>() != null);
+            Plot next = home ?? Plots.Where(p => !p.isBlocked && p.Y <= at.z + 6)
+                .OrderByDescending(p => p.Y).ThenBy(p => Mathf.Abs(p.X - at.x)).First();
+            WalkTo((int)next.X, (int)next.Y);
+        }
+    }
+
+    /// Takes every mine off the field generated so far, as a field without mines would be.
+    public static void ClearMines()
+    {
+        foreach (Plot p in Plots.ToList()) if (p.GetGroundComponent<Mine>() != null) p.SetGroundComponent(null, false);
+        foreach (Plot p in Plots.ToList()) p.UpdateNearbyMines();
+    }
+
     public string All { get { return output.ToString(); } }
 
     public void Dispose()
