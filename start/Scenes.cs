@@ -224,6 +224,8 @@ namespace Start
             mine.charredFlagModel = MakeDoodad("charredFlag", Doodad.Height.Tiny);
             plot.minePrefab = mine;
             plot.sparklePrefab = Fill(Make<Sparkle>("Sparkle"));
+            // The field's default, 0.1 of the way a second, would take minutes to reach the player.
+            plot.sparklePrefab.movementFraction = 5f;
             plot.sparklePrefab.modelReference = Model("sparkleModel");
             Borders borders = Make<Borders>("Borders");
             borders.borderPrefab = Make<Border>("Border", typeof(MeshRenderer));

@@ -98,6 +98,17 @@ public sealed class Game : IDisposable
         }
     }
 
+    /// Walks to the free plot that many rows ahead nearest the player's column.
+    public void WalkForward(int rows)
+    {
+        Vector3 at = global::Level.Player().transform.position;
+        Plot next = Plots.Where(p => !p.isBlocked && p.GetSurfaceComponent() == null && Mathf.RoundToInt(p.Y) == Mathf.RoundToInt(at.z) + rows)
+            .OrderBy(p => Mathf.Abs(p.X - at.x)).First();
+        WalkTo((int)next.X, (int)next.Y);
+    }
+
+    public static List<Zombie> Zombies { get { return Engine.LiveObjects.Select(o => o.GetComponent<Zombie>()).Where(z => z != null).ToList(); } }
+
     /// Takes every mine off the field generated so far, as a field without mines would be.
     public static void ClearMines()
     {

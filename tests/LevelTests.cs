@@ -128,3 +128,80 @@ public class PauseTests
         Assert.Equal("mainMenu", Engine.LoadedLevel);
     }
 }
+
+public class FlagTests
+{
+    [Fact]
+    public void RightClickFlagsAndUnflagsAndAFullyFlaggedNumberCompletesWithSparkles()
+    {
+        using Game game = new Game();
+        game.StartTestLevel();
+        Game.ClearMines();
+        Plot mine = Game.Plot(0, 4), number = Game.Plot(0, 3);
+        mine.SetGroundComponent(mine.minePrefab, false);
+        foreach (Plot p in Game.Plots.ToList()) p.UpdateNearbyMines();
+        number.Reveal();
+        foreach (Plot p in Level.Field().GetNearbyNodes(0, 3)) if (p != mine) p.Reveal();
+        Assert.False(mine.isRevealed);
+        game.Run("rtile 0 4", "frames 1");
+        Assert.NotNull(mine.GetSurfaceComponent<Flag>());
+        Assert.True(number.isCompleted);
+        Assert.Equal(1, Statistics.LevelGet(IntStat.minesCleared));
+        game.Run("rtile 0 4", "frames 1");
+        Assert.Null(mine.GetSurfaceComponent<Flag>());
+        Assert.Equal(0, Statistics.LevelGet(IntStat.minesCleared));
+        game.Run("hold LeftShift", "tile 0 4", "release LeftShift", "frames 1");
+        Assert.NotNull(mine.GetSurfaceComponent<Flag>());
+        game.Run("seconds 4");
+        Assert.True(Game.Inventory.score > 0);
+    }
+}
+
+public class PickupTests
+{
+    [Fact]
+    public void SteppingOnPowerupsFillsTheInventoryUpToItsCapsAndTheHud()
+    {
+        using Game game = new Game();
+        game.StartTestLevel();
+        Game.ClearMines();
+        PathChunk chunk = Level.Field().chunkRef;
+        Powerup[] powerups = { chunk.shotgunPowerupReference, chunk.lurePowerupReference, chunk.landminePowerupReference,
+            chunk.revealerPowerupReference, chunk.healthpackPowerupReference, chunk.lurePowerupReference };
+        for (int i = 0; i < powerups.Length; i++) Game.Plot(0, i + 1).SetSurfaceComponent(powerups[i], false);
+        Game.Inventory.AdjustCount(Inventory.Item.Health, -2);
+        Game.Inventory.AdjustCount(Inventory.Item.Lure, 5);
+        game.WalkTo(0, 6);
+        Inventory inventory = Game.Inventory;
+        Assert.Equal(1, inventory.counts[Inventory.Item.Shotgun]);
+        Assert.Equal(6, inventory.counts[Inventory.Item.Lure]);
+        Assert.Equal(1, inventory.counts[Inventory.Item.Landmine]);
+        Assert.Equal(1, inventory.counts[Inventory.Item.Revealer]);
+        Assert.Equal(2, inventory.counts[Inventory.Item.Health]);
+        Assert.Null(Game.Plot(0, 1).GetSurfaceComponent());
+        string screen = game.Screen();
+        Assert.Contains("lureTally7", screen);
+        Assert.Contains("landmineTally2", screen);
+    }
+}
+
+public class ZombieTests
+{
+    [Fact]
+    public void DensSpawnZombiesThatComeForThePlayerAndHitUntilDeath()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        Game.ClearMines();
+        game.WalkForward(4);
+        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
+        Zombie zombie = Assert.Single(Game.Zombies);
+        float start = (zombie.transform.position - Level.Player().transform.position).magnitude;
+        for (int i = 0; i < 60 && Game.Inventory.counts[Inventory.Item.Health] == 3; i++) game.Run("seconds 0.5");
+        Assert.Equal(2, Game.Inventory.counts[Inventory.Item.Health]);
+        Assert.True((zombie.transform.position - Level.Player().transform.position).magnitude < start);
+        for (int i = 0; i < 60 && Game.Level.state == Level.GameState.PLAYING; i++) game.Run("seconds 0.5");
+        Assert.Equal(Level.GameState.DEAD, Game.Level.state);
+        Assert.True(Statistics.LevelGet(IntStat.hits) >= 3);
+    }
+}
