@@ -205,3 +205,129 @@ public class ZombieTests
         Assert.True(Statistics.LevelGet(IntStat.hits) >= 3);
     }
 }
+
+public class WeaponTests
+{
+    static Zombie SpawnZombie(Game game)
+    {
+        Game.ClearMines();
+        game.WalkForward(4);
+        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
+        return Assert.Single(Game.Zombies);
+    }
+
+    static string At(Zombie z) { return Mathf.RoundToInt(z.transform.position.x) + " " + Mathf.RoundToInt(z.transform.position.z); }
+
+    [Fact]
+    public void PointingAtAZombieWithShellsAimsAndRightClickKillsIt()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        Zombie zombie = SpawnZombie(game);
+        game.Run("rtile " + At(zombie), "frames 3");
+        Assert.True(zombie != null);
+        game.Run("key E");
+        Vector3 p = Camera.main.WorldToScreenPoint(zombie.transform.position);
+        Assert.Contains("shotgunCursor", game.Run("move " + (int)p.x + " " + (int)(600 - p.y), "screen"));
+        game.Run("rclick " + (int)p.x + " " + (int)(600 - p.y), "frames 5");
+        Assert.True(zombie == null);
+        Assert.Equal(0, Game.Inventory.counts[Inventory.Item.Shotgun]);
+        Assert.Equal(1, Statistics.LevelGet(IntStat.zombiesKilledWithShotgun));
+    }
+}
+
+public class LureAndBombTests
+{
+    static Zombie SpawnZombie(Game game)
+    {
+        Game.ClearMines();
+        game.WalkForward(4);
+        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
+        return Assert.Single(Game.Zombies);
+    }
+
+    [Fact]
+    public void ABombOnARevealedPlotBlowsAfterADelayAndKillsNearbyZombies()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        Zombie zombie = SpawnZombie(game);
+        for (int i = 0; i < 40 && (zombie.transform.position - Level.Player().transform.position).magnitude > 1f; i++) game.Run("frames 5");
+        Vector3 at = Level.Player().transform.position;
+        game.Run("key Q", "rtile " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.z));
+        Assert.NotNull(Game.Plot(Mathf.RoundToInt(at.x), Mathf.RoundToInt(at.z)).GetSurfaceComponent<Landmine>());
+        Assert.True(zombie != null);
+        game.Run("seconds 1");
+        Assert.True(zombie == null);
+        Assert.Equal(1, Statistics.LevelGet(IntStat.zombiesKilledWithBombs));
+    }
+
+    [Fact]
+    public void ALureOnAFlagDrawsZombiesThatDestroyItOnArrival()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        Zombie zombie = SpawnZombie(game);
+        Vector3 at = Level.Player().transform.position;
+        Plot spot = Game.Plots.Where(p => !p.isRevealed && !p.isBlocked && Mathf.Abs(p.Y - at.z) <= 2)
+            .OrderByDescending(p => Mathf.Abs(p.X - at.x)).First();
+        string tile = (int)spot.X + " " + (int)spot.Y;
+        game.Run("rtile " + tile, "key W", "rtile " + tile, "frames 2");
+        Assert.NotNull(spot.GetSurfaceComponent<Lure>());
+        Assert.Equal(0, Game.Inventory.counts[Inventory.Item.Lure]);
+        Assert.Same(spot.GetSurfaceComponent<Lure>().gameObject, Level.TastiestTarget());
+        for (int i = 0; i < 300 && spot.GetSurfaceComponent<Lure>() != null; i++) game.Run("frames 3");
+        Assert.Null(spot.GetSurfaceComponent<Lure>());
+        Assert.True((zombie.transform.position - spot.transform.position).magnitude < 1f);
+    }
+}
+
+public class RadarTests
+{
+    [Fact]
+    public void RadarFlagsMinesAndRevealsTheRestWithinFiveUnits()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        game.Run("key Space");
+        Assert.Equal(0, Game.Inventory.counts[Inventory.Item.Revealer]);
+        game.Run("key T", "key T", "seconds 1");
+        string icon = game.Screen().Split('\n').First(l => l.StartsWith("GUITexture") && l.EndsWith("upImage"));
+        string[] xy = icon.Split(' ')[1].Split(','), wh = icon.Split(' ')[2].Split('x');
+        game.Run("click " + (int.Parse(xy[0]) + int.Parse(wh[0]) / 2) + " " + (int.Parse(xy[1]) + int.Parse(wh[1]) / 2), "frames 2");
+        Assert.Equal(1, Game.Inventory.counts[Inventory.Item.Revealer]);
+        Vector3 at = Level.Player().transform.position;
+        List<Plot> near = Game.Plots.Where(p => (p.transform.position - at).magnitude < 4.5f && !p.isBlocked).ToList();
+        Assert.Contains(near, p => p.GetGroundComponent<Mine>() != null);
+        Assert.All(near, p => Assert.True(p.GetGroundComponent<Mine>() != null ? p.GetSurfaceComponent<MineFlag>() != null && !p.isRevealed : p.isRevealed));
+        game.Run("key Backspace");
+        Assert.Equal(0, Game.Inventory.counts[Inventory.Item.Revealer]);
+    }
+}
+
+public class HealthTests
+{
+    [Fact]
+    public void AHitGivesRecoveryInvincibilityKillsZombiesAndAHealthPackRestores()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        Game.ClearMines();
+        game.WalkForward(4);
+        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
+        Zombie zombie = Assert.Single(Game.Zombies);
+        for (int i = 0; i < 200 && Game.Inventory.counts[Inventory.Item.Health] == 3; i++) game.Run("frames 1");
+        game.Run("seconds 1.5");
+        Assert.Equal(2, Game.Inventory.counts[Inventory.Item.Health]);
+        game.Run("key R", "frames 5");
+        Assert.True(zombie == null);
+        Assert.Contains(Engine.LiveObjects, o => o.name == "Invincible(Clone)");
+        game.Run("seconds 5.5");
+        Assert.DoesNotContain(Engine.LiveObjects, o => o.name == "Invincible(Clone)");
+        Vector3 at = Level.Player().transform.position;
+        Plot next = Level.Field().GetNearbyNodes(at.x, at.z).First(p => !p.isBlocked && p.GetSurfaceComponent() == null);
+        next.SetSurfaceComponent(Level.Field().chunkRef.healthpackPowerupReference, false);
+        game.WalkTo((int)next.X, (int)next.Y);
+        Assert.Equal(3, Game.Inventory.counts[Inventory.Item.Health]);
+    }
+}
