@@ -247,19 +247,22 @@ public class LureAndBombTests
     }
 
     [Fact]
-    public void ABombOnARevealedPlotBlowsAfterADelayAndKillsNearbyZombies()
+    public void ABombOnARevealedPlotBlowsAfterADelayAndKillsNearbyZombiesInARow()
     {
         using Game game = new Game(development: true);
         game.StartTestLevel();
-        Zombie zombie = SpawnZombie(game);
-        for (int i = 0; i < 40 && (zombie.transform.position - Level.Player().transform.position).magnitude > 1f; i++) game.Run("frames 5");
+        SpawnZombie(game);
+        for (int i = 0; i < 40 && Game.Zombies.Count < 2; i++) game.Run("key P", "seconds 0.5");
+        for (int i = 0; i < 100 && Game.Zombies.Any(z => (z.transform.position - Level.Player().transform.position).magnitude > 1f); i++)
+            game.Run("frames 5");
         Vector3 at = Level.Player().transform.position;
         game.Run("key Q", "rtile " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.z));
         Assert.NotNull(Game.Plot(Mathf.RoundToInt(at.x), Mathf.RoundToInt(at.z)).GetSurfaceComponent<Landmine>());
-        Assert.True(zombie != null);
+        Assert.Equal(2, Game.Zombies.Count);
         game.Run("seconds 1");
-        Assert.True(zombie == null);
-        Assert.Equal(1, Statistics.LevelGet(IntStat.zombiesKilledWithBombs));
+        Assert.Empty(Game.Zombies);
+        Assert.Equal(2, Statistics.LevelGet(IntStat.zombiesKilledWithBombs));
+        Assert.Contains(Engine.LiveObjects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "\nZombie x2");
     }
 
     [Fact]
@@ -329,5 +332,32 @@ public class HealthTests
         next.SetSurfaceComponent(Level.Field().chunkRef.healthpackPowerupReference, false);
         game.WalkTo((int)next.X, (int)next.Y);
         Assert.Equal(3, Game.Inventory.counts[Inventory.Item.Health]);
+    }
+}
+
+public class TutorialTests
+{
+    [Fact]
+    public void ATipStartsOnItsTriggerIsNotOfferedAgainOnceDoneAndResetTutorialsBringsItBack()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        GameObject tutorializer = GameObject.Find("Tutorializer");
+        Assert.NotNull(tutorializer.GetComponent<FirstBombTutorial>());
+        game.Screen();
+        game.Run("key Q", "frames 3");
+        Assert.Contains(Engine.LiveObjects, o => o.name == "firstBombModel(Clone)");
+        Assert.Contains("sound: tutorialBoopSound", game.Screen());
+        Vector3 at = Level.Player().transform.position;
+        game.Run("rtile " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.z), "frames 3");
+        Assert.Equal(1, PlayerPrefs.GetInt("Tut_Bomb"));
+        Assert.DoesNotContain(Engine.LiveObjects, o => o.name == "firstBombModel(Clone)");
+
+        game.Launch(development: true);
+        game.StartTestLevel();
+        Assert.Null(GameObject.Find("Tutorializer").GetComponent<FirstBombTutorial>());
+        Assert.NotNull(GameObject.Find("Tutorializer").GetComponent<FirstShotgunTutorial>());
+        game.Run("key Escape", "seconds 1", "click 50 560", "key Escape", "frames 2");
+        Assert.Equal(0, PlayerPrefs.GetInt("Tut_Bomb"));
     }
 }
