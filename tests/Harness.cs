@@ -109,11 +109,28 @@ public sealed class Game : IDisposable
 
     public static List<Zombie> Zombies { get { return Engine.LiveObjects.Select(o => o.GetComponent<Zombie>()).Where(z => z != null).ToList(); } }
 
+    /// Lays a mine two plots ahead and walks onto it; returns what was printed.
+    public string DieOnAMine()
+    {
+        ClearMines();
+        Plot mine = Plot(0, 2);
+        mine.SetGroundComponent(mine.minePrefab, false);
+        foreach (Plot p in Plots.ToList()) p.UpdateNearbyMines();
+        return Run("tile 0 2", "seconds 2");
+    }
+
     /// Takes every mine off the field generated so far, as a field without mines would be.
     public static void ClearMines()
     {
         foreach (Plot p in Plots.ToList()) if (p.GetGroundComponent<Mine>() != null) p.SetGroundComponent(null, false);
         foreach (Plot p in Plots.ToList()) p.UpdateNearbyMines();
+    }
+
+    /// A total across the levels ended so far.
+    public static int GlobalGet(IntStat stat)
+    {
+        object stats = typeof(Statistics).GetField("intStats", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Statistics.Global);
+        return ((Dictionary<IntStat, Stat>)stats)[stat].i;
     }
 
     public string All { get { return output.ToString(); } }
