@@ -107,6 +107,23 @@ public sealed class Game : IDisposable
         WalkTo((int)next.X, (int)next.Y);
     }
 
+    /// Walks four rows ahead on a field without mines and has a den there spawn a zombie (cheat key P).
+    public Zombie SpawnZombieAhead()
+    {
+        ClearMines();
+        WalkForward(4);
+        for (int i = 0; i < 20 && Zombies.Count == 0; i++) Run("key P", "seconds 0.5");
+        return Assert.Single(Zombies);
+    }
+
+    /// The screen centre of the element whose printed line names it.
+    public static string Centre(string screen, string name)
+    {
+        string[] parts = screen.Split('\n').First(l => l.Contains(name)).Split(' ');
+        string[] xy = parts[1].Split(','), wh = parts[2].Split('x');
+        return (int.Parse(xy[0]) + int.Parse(wh[0]) / 2) + " " + (int.Parse(xy[1]) + int.Parse(wh[1]) / 2);
+    }
+
     public static List<Zombie> Zombies { get { return Engine.LiveObjects.Select(o => o.GetComponent<Zombie>()).Where(z => z != null).ToList(); } }
 
     /// Lays a mine two plots ahead and walks onto it; returns what was printed.

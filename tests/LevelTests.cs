@@ -37,13 +37,6 @@ public class FieldAndMoveTests
 
 public class EndOfLevelTests
 {
-    // The screen centre of the element whose printed line names it.
-    static string Centre(string screen, string name)
-    {
-        string[] parts = screen.Split('\n').First(l => l.Contains(name)).Split(' ');
-        string[] xy = parts[1].Split(','), wh = parts[2].Split('x');
-        return (int.Parse(xy[0]) + int.Parse(wh[0]) / 2) + " " + (int.Parse(xy[1]) + int.Parse(wh[1]) / 2);
-    }
 
     [Fact]
     public void SteppingOnAMineKillsThePlayerAndTheEndMenuCanRevealTheSolution()
@@ -68,7 +61,7 @@ public class EndOfLevelTests
         string hidden = game.Run("seconds 2", "screen");
         Assert.Contains("hideMinesButtonUp", hidden);
         Assert.Equal(1.3f, Camera.main.GetComponent<FollowCamera>().offsetModifier);
-        game.Run("click " + Centre(hidden, "hideMinesButtonUp"), "seconds 2");
+        game.Run("click " + Game.Centre(hidden, "hideMinesButtonUp"), "seconds 2");
         Assert.Equal(1f, Camera.main.GetComponent<FollowCamera>().offsetModifier);
         Assert.Contains("revealMinesButtonUp", game.Screen());
         Assert.Equal("Player1", PlayerPrefs.GetString("HighScoreName0"));
@@ -192,10 +185,7 @@ public class ZombieTests
     {
         using Game game = new Game(development: true);
         game.StartTestLevel();
-        Game.ClearMines();
-        game.WalkForward(4);
-        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
-        Zombie zombie = Assert.Single(Game.Zombies);
+        Zombie zombie = game.SpawnZombieAhead();
         float start = (zombie.transform.position - Level.Player().transform.position).magnitude;
         for (int i = 0; i < 60 && Game.Inventory.counts[Inventory.Item.Health] == 3; i++) game.Run("seconds 0.5");
         Assert.Equal(2, Game.Inventory.counts[Inventory.Item.Health]);
@@ -208,14 +198,6 @@ public class ZombieTests
 
 public class WeaponTests
 {
-    static Zombie SpawnZombie(Game game)
-    {
-        Game.ClearMines();
-        game.WalkForward(4);
-        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
-        return Assert.Single(Game.Zombies);
-    }
-
     static string At(Zombie z) { return Mathf.RoundToInt(z.transform.position.x) + " " + Mathf.RoundToInt(z.transform.position.z); }
 
     [Fact]
@@ -223,7 +205,7 @@ public class WeaponTests
     {
         using Game game = new Game(development: true);
         game.StartTestLevel();
-        Zombie zombie = SpawnZombie(game);
+        Zombie zombie = game.SpawnZombieAhead();
         game.Run("rtile " + At(zombie), "frames 3");
         Assert.True(zombie != null);
         game.Run("key E");
@@ -238,20 +220,12 @@ public class WeaponTests
 
 public class LureAndBombTests
 {
-    static Zombie SpawnZombie(Game game)
-    {
-        Game.ClearMines();
-        game.WalkForward(4);
-        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
-        return Assert.Single(Game.Zombies);
-    }
-
     [Fact]
     public void ABombOnARevealedPlotBlowsAfterADelayAndKillsNearbyZombiesInARow()
     {
         using Game game = new Game(development: true);
         game.StartTestLevel();
-        SpawnZombie(game);
+        game.SpawnZombieAhead();
         for (int i = 0; i < 40 && Game.Zombies.Count < 2; i++) game.Run("key P", "seconds 0.5");
         for (int i = 0; i < 100 && Game.Zombies.Any(z => (z.transform.position - Level.Player().transform.position).magnitude > 1f); i++)
             game.Run("frames 5");
@@ -270,7 +244,7 @@ public class LureAndBombTests
     {
         using Game game = new Game(development: true);
         game.StartTestLevel();
-        Zombie zombie = SpawnZombie(game);
+        Zombie zombie = game.SpawnZombieAhead();
         Vector3 at = Level.Player().transform.position;
         Plot spot = Game.Plots.Where(p => !p.isRevealed && !p.isBlocked && Mathf.Abs(p.Y - at.z) <= 2)
             .OrderByDescending(p => Mathf.Abs(p.X - at.x)).First();
@@ -295,9 +269,7 @@ public class RadarTests
         game.Run("key Space");
         Assert.Equal(0, Game.Inventory.counts[Inventory.Item.Revealer]);
         game.Run("key T", "key T", "seconds 1");
-        string icon = game.Screen().Split('\n').First(l => l.StartsWith("GUITexture") && l.EndsWith("upImage"));
-        string[] xy = icon.Split(' ')[1].Split(','), wh = icon.Split(' ')[2].Split('x');
-        game.Run("click " + (int.Parse(xy[0]) + int.Parse(wh[0]) / 2) + " " + (int.Parse(xy[1]) + int.Parse(wh[1]) / 2), "frames 2");
+        game.Run("click " + Game.Centre(game.Screen(), " upImage"), "frames 2");
         Assert.Equal(1, Game.Inventory.counts[Inventory.Item.Revealer]);
         Vector3 at = Level.Player().transform.position;
         List<Plot> near = Game.Plots.Where(p => (p.transform.position - at).magnitude < 4.5f && !p.isBlocked).ToList();
@@ -315,10 +287,7 @@ public class HealthTests
     {
         using Game game = new Game(development: true);
         game.StartTestLevel();
-        Game.ClearMines();
-        game.WalkForward(4);
-        for (int i = 0; i < 20 && Game.Zombies.Count == 0; i++) game.Run("key P", "seconds 0.5");
-        Zombie zombie = Assert.Single(Game.Zombies);
+        Zombie zombie = game.SpawnZombieAhead();
         for (int i = 0; i < 200 && Game.Inventory.counts[Inventory.Item.Health] == 3; i++) game.Run("frames 1");
         game.Run("seconds 1.5");
         Assert.Equal(2, Game.Inventory.counts[Inventory.Item.Health]);
