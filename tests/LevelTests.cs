@@ -32,6 +32,9 @@ public class FieldAndMoveTests
         Assert.Equal(1, Game.Plot(0, 4).nearbyMines);
         Assert.False(Game.Plot(1, 5).isRevealed);
         Assert.Contains("@", game.Run("board"));
+        Assert.Equal(0.3f, Level.Director().progressPct, 3);
+        Assert.Contains(Engine.LiveObjects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "10 Meters To Go");
+        Assert.Contains(Engine.LiveObjects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "On Your Way!\n25% complete");
     }
 }
 
@@ -160,11 +163,12 @@ public class PickupTests
         Game.ClearMines();
         PathChunk chunk = Level.Field().chunkRef;
         Powerup[] powerups = { chunk.shotgunPowerupReference, chunk.lurePowerupReference, chunk.landminePowerupReference,
-            chunk.revealerPowerupReference, chunk.healthpackPowerupReference, chunk.lurePowerupReference };
+            chunk.revealerPowerupReference, chunk.healthpackPowerupReference, chunk.invinciblePowerupReference };
         for (int i = 0; i < powerups.Length; i++) Game.Plot(0, i + 1).SetSurfaceComponent(powerups[i], false);
         Game.Inventory.AdjustCount(Inventory.Item.Health, -2);
         Game.Inventory.AdjustCount(Inventory.Item.Lure, 5);
         game.WalkTo(0, 6);
+        Assert.Contains(Engine.LiveObjects, o => o.name == "Invincible(Clone)");
         Inventory inventory = Game.Inventory;
         Assert.Equal(1, inventory.counts[Inventory.Item.Shotgun]);
         Assert.Equal(6, inventory.counts[Inventory.Item.Lure]);
@@ -328,5 +332,28 @@ public class TutorialTests
         Assert.NotNull(GameObject.Find("Tutorializer").GetComponent<FirstShotgunTutorial>());
         game.Run("key Escape", "seconds 1", "click 50 560", "key Escape", "frames 2");
         Assert.Equal(0, PlayerPrefs.GetInt("Tut_Bomb"));
+    }
+}
+
+public class MineLureTests
+{
+    [Fact]
+    public void ALureOnAMineFlagDrawsZombiesOntoTheMineWhichBlows()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        Zombie zombie = game.SpawnZombieAhead();
+        Vector3 at = Level.Player().transform.position;
+        Plot spot = Game.Plots.Where(p => !p.isRevealed && !p.isBlocked && Mathf.Abs(p.Y - at.z) <= 2)
+            .OrderByDescending(p => Mathf.Abs(p.X - at.x)).First();
+        spot.SetGroundComponent(spot.minePrefab, false);
+        spot.Expose();
+        Assert.NotNull(spot.GetSurfaceComponent<MineFlag>());
+        game.Run("key W", "rtile " + (int)spot.X + " " + (int)spot.Y, "frames 2");
+        Assert.NotNull(spot.GetSurfaceComponent<MineLure>());
+        for (int i = 0; i < 200 && spot.GetGroundComponent<Mine>() != null; i++) game.Run("frames 3");
+        Assert.Null(spot.GetGroundComponent<Mine>());
+        Assert.Equal(Plot.FlagStatus.Detonated, spot.flagStatus);
+        Assert.Equal(Level.GameState.PLAYING, Game.Level.state);
     }
 }
