@@ -224,6 +224,14 @@ public class WeaponTests
 
 public class LureAndBombTests
 {
+    // The hidden plot farthest to the side of the player within two rows.
+    static Plot HiddenPlotAside()
+    {
+        Vector3 at = Level.Player().transform.position;
+        return Game.Plots.Where(p => !p.isRevealed && !p.isBlocked && Mathf.Abs(p.Y - at.z) <= 2)
+            .OrderByDescending(p => Mathf.Abs(p.X - at.x)).First();
+    }
+
     [Fact]
     public void ABombOnARevealedPlotBlowsAfterADelayAndKillsNearbyZombiesInARow()
     {
@@ -249,9 +257,7 @@ public class LureAndBombTests
         using Game game = new Game(development: true);
         game.StartTestLevel();
         Zombie zombie = game.SpawnZombieAhead();
-        Vector3 at = Level.Player().transform.position;
-        Plot spot = Game.Plots.Where(p => !p.isRevealed && !p.isBlocked && Mathf.Abs(p.Y - at.z) <= 2)
-            .OrderByDescending(p => Mathf.Abs(p.X - at.x)).First();
+        Plot spot = HiddenPlotAside();
         string tile = (int)spot.X + " " + (int)spot.Y;
         game.Run("rtile " + tile, "key W", "rtile " + tile, "frames 2");
         Assert.NotNull(spot.GetSurfaceComponent<Lure>());
@@ -260,6 +266,24 @@ public class LureAndBombTests
         for (int i = 0; i < 300 && spot.GetSurfaceComponent<Lure>() != null; i++) game.Run("frames 3");
         Assert.Null(spot.GetSurfaceComponent<Lure>());
         Assert.True((zombie.transform.position - spot.transform.position).magnitude < 1f);
+    }
+
+    [Fact]
+    public void ALureOnAMineFlagDrawsZombiesOntoTheMineWhichBlows()
+    {
+        using Game game = new Game(development: true);
+        game.StartTestLevel();
+        game.SpawnZombieAhead();
+        Plot spot = HiddenPlotAside();
+        spot.SetGroundComponent(spot.minePrefab, false);
+        spot.Expose();
+        Assert.NotNull(spot.GetSurfaceComponent<MineFlag>());
+        game.Run("key W", "rtile " + (int)spot.X + " " + (int)spot.Y, "frames 2");
+        Assert.NotNull(spot.GetSurfaceComponent<MineLure>());
+        for (int i = 0; i < 200 && spot.GetGroundComponent<Mine>() != null; i++) game.Run("frames 3");
+        Assert.Null(spot.GetGroundComponent<Mine>());
+        Assert.Equal(Plot.FlagStatus.Detonated, spot.flagStatus);
+        Assert.Equal(Level.GameState.PLAYING, Game.Level.state);
     }
 }
 
@@ -332,28 +356,5 @@ public class TutorialTests
         Assert.NotNull(GameObject.Find("Tutorializer").GetComponent<FirstShotgunTutorial>());
         game.Run("key Escape", "seconds 1", "click 50 560", "key Escape", "frames 2");
         Assert.Equal(0, PlayerPrefs.GetInt("Tut_Bomb"));
-    }
-}
-
-public class MineLureTests
-{
-    [Fact]
-    public void ALureOnAMineFlagDrawsZombiesOntoTheMineWhichBlows()
-    {
-        using Game game = new Game(development: true);
-        game.StartTestLevel();
-        Zombie zombie = game.SpawnZombieAhead();
-        Vector3 at = Level.Player().transform.position;
-        Plot spot = Game.Plots.Where(p => !p.isRevealed && !p.isBlocked && Mathf.Abs(p.Y - at.z) <= 2)
-            .OrderByDescending(p => Mathf.Abs(p.X - at.x)).First();
-        spot.SetGroundComponent(spot.minePrefab, false);
-        spot.Expose();
-        Assert.NotNull(spot.GetSurfaceComponent<MineFlag>());
-        game.Run("key W", "rtile " + (int)spot.X + " " + (int)spot.Y, "frames 2");
-        Assert.NotNull(spot.GetSurfaceComponent<MineLure>());
-        for (int i = 0; i < 200 && spot.GetGroundComponent<Mine>() != null; i++) game.Run("frames 3");
-        Assert.Null(spot.GetGroundComponent<Mine>());
-        Assert.Equal(Plot.FlagStatus.Detonated, spot.flagStatus);
-        Assert.Equal(Level.GameState.PLAYING, Game.Level.state);
     }
 }
