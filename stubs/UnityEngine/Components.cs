@@ -38,7 +38,6 @@ namespace UnityEngine
         public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : property == "_Color" ? color : Color.white; }
         public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
         public void SetTextureScale(string property, Vector2 scale) { scales[property] = scale; }
-        public Vector2 GetTextureOffset(string property) { Vector2 v; return offsets.TryGetValue(property, out v) ? v : Vector2.zero; }
     }
 
     public class Renderer : Component
@@ -193,7 +192,6 @@ namespace UnityEngine
             }
             return any;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, ~0); }
     }
 
     public class AudioClip : Object { }

@@ -48,7 +48,6 @@ namespace UnityEngine
         public static string dataPath = ".";
         public static string absoluteURL = string.Empty;
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static string loadedLevelName { get { return Engine.LoadedLevel; } }
         public static void LoadLevel(string name) { Engine.RequestLevel(name); }
         public static bool CanStreamedLevelBeLoaded(string name) { return Engine.HasScene(name); }
         public static float GetStreamProgressForLevel(string name) { return 1f; }
