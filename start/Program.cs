@@ -111,10 +111,14 @@ namespace Start
                 if (t != null && t.enabled) Console.WriteLine("GUITexture " + t.GetScreenRect() + " " + (t.texture == null ? "-" : t.texture.name));
                 GUIText text = g.GetComponent<GUIText>();
                 if (text != null && text.enabled) Console.WriteLine("GUIText " + text.GetScreenRect() + " \"" + text.text + "\"");
+                TextMesh mesh = g.GetComponent<TextMesh>(); // pop-up texts; their shadows are left out
+                if (mesh != null && mesh.renderer.enabled && (g.transform.parent == null || g.transform.parent.GetComponent<TextMesh>() == null))
+                    Console.WriteLine("TextMesh \"" + mesh.text.Trim().Replace('\n', ' ') + "\"");
             }
             GameObject maestro = GameObject.Find("TheMaestro");
             if (maestro != null && maestro.audio != null)
                 Console.WriteLine("music: " + (maestro.audio.clip == null ? "-" : maestro.audio.clip.name) + (maestro.audio.isPlaying ? " playing" : " stopped"));
+            Console.WriteLine("volume: " + AudioListener.volume.ToString(CultureInfo.InvariantCulture));
             foreach (string clip in AudioSource.Played) Console.WriteLine("sound: " + clip);
             AudioSource.Played.Clear();
         }
@@ -123,14 +127,23 @@ namespace Start
         {
             FieldCreator field = Level.Field();
             global::Player player = Level.Player();
-            if (field == null || player == null) { Console.WriteLine("no field"); return; }
-            int px = Mathf.RoundToInt(player.transform.position.x), pz = Mathf.RoundToInt(player.transform.position.z);
+            if (field == null) { Console.WriteLine("no field"); return; }
+            Vector3 centre = player != null ? player.transform.position : Camera.main.GetComponent<FollowCamera>().lastTargetPosition;
+            int px = Mathf.RoundToInt(centre.x), pz = Mathf.RoundToInt(centre.z);
             List<Vector3> zombies = Engine.LiveObjects.Select(g => g.GetComponent<Zombie>()).Where(z => z != null).Select(z => z.transform.position).ToList();
+            // What the end menu's reveal leaves: doodads sit in a holder on their plot, effects on the plot's spot.
+            Dictionary<(int, int), char> marks = new Dictionary<(int, int), char>();
+            foreach (GameObject g in Engine.LiveObjects)
+            {
+                char mark = g.name == "correctFlagDoodad(Clone)" ? 'v' : g.name == "unmarkedMineDoodad(Clone)" ? 'm' : g.name == "IncorrectFlagEffect" ? 'x' : ' ';
+                Vector3 at = mark == 'x' ? g.transform.position : mark != ' ' ? g.transform.parent.parent.position : Vector3.zero;
+                if (mark != ' ') marks[(Mathf.RoundToInt(at.x), Mathf.RoundToInt(at.z))] = mark;
+            }
             for (int z = pz + 10; z >= pz - 4; z--)
             {
                 char[] row = new char[21];
                 for (int x = px - 10; x <= px + 10; x++)
-                    row[x - px + 10] = Cell(field.GetPlot(x, z), x, z, x == px && z == pz, zombies);
+                    row[x - px + 10] = Cell(field.GetPlot(x, z), x, z, player != null && x == px && z == pz, zombies, marks);
                 Console.WriteLine(new string(row));
             }
             Inventory inv = Level.GetInventory();
@@ -141,11 +154,13 @@ namespace Start
                 inv.counts[Inventory.Item.Landmine], inv.counts[Inventory.Item.Revealer], level.state));
         }
 
-        static char Cell(Plot plot, int x, int z, bool isPlayer, List<Vector3> zombies)
+        static char Cell(Plot plot, int x, int z, bool isPlayer, List<Vector3> zombies, Dictionary<(int, int), char> marks)
         {
             if (plot == null) return ' ';
             if (isPlayer) return '@';
             if (zombies.Any(p => Mathf.RoundToInt(p.x) == x && Mathf.RoundToInt(p.z) == z)) return 'Z';
+            char mark;
+            if (marks.TryGetValue((x, z), out mark)) return mark;
             if (plot.GetSurfaceComponent<HomeBase>() != null) return 'H';
             if (plot.GetSurfaceComponent<Powerup>() != null) return '+';
             if (plot.GetSurfaceComponent<Lure>() != null) return 'L';

@@ -50,8 +50,9 @@ public class EndOfLevelTests
         Plot mine = Game.Plot(0, 2);
         mine.SetGroundComponent(mine.minePrefab, false);
         Game.Plot(-1, 3).SetGroundComponent(mine.minePrefab, false);
+        Game.Plot(-4, 4).SetGroundComponent(mine.minePrefab, false);
         foreach (Plot p in Game.Plots.ToList()) p.UpdateNearbyMines();
-        game.Run("tile 0 2", "seconds 0.5");
+        game.Run("rtile -4 4", "rtile -2 5", "tile 0 2", "seconds 0.5");
         Assert.Equal(Level.GameState.PLAYING, Game.Level.state);
         game.Run("seconds 1");
         Assert.Equal(Level.GameState.DEAD, Game.Level.state);
@@ -60,7 +61,8 @@ public class EndOfLevelTests
         Assert.Contains("revealMinesButtonUp", screen);
         game.Run("click 400 525", "frames 2");
         Assert.Contains(Engine.LiveObjects, o => o.name == "UnmarkedMineEffect");
-        Assert.Contains(Engine.LiveObjects, o => o.name == "unmarkedMineDoodad(Clone)" && o.transform.parent.parent == Game.Plot(-1, 3).transform);
+        string[] board = game.Run("board").Split('\n'); // centred on the plot the player died on, 0,2
+        Assert.Equal(new[] { 'm', 'm', 'v', 'x' }, new[] { board[10][10], board[9][9], board[8][6], board[7][8] });
         string hidden = game.Run("seconds 2", "screen");
         Assert.Contains("hideMinesButtonUp", hidden);
         Assert.Equal(1.3f, Camera.main.GetComponent<FollowCamera>().offsetModifier);
@@ -248,7 +250,7 @@ public class LureAndBombTests
         game.Run("seconds 1");
         Assert.Empty(Game.Zombies);
         Assert.Equal(2, Statistics.LevelGet(IntStat.zombiesKilledWithBombs));
-        Assert.Contains(Engine.LiveObjects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "\nZombie x2");
+        Assert.Contains("TextMesh \"Zombie x2\"", game.Screen());
     }
 
     [Fact]

@@ -82,8 +82,9 @@ public class MenuJobTests
         Assert.Contains("Toggle 200,550 100x20 \"Music\"", game.Run("seconds 8", "click 375 410", "seconds 1", "screen"));
         Assert.Contains("music: menuLoop stopped", game.Run("click 250 560", "frames 2", "screen"));
         Assert.Contains("music: menuLoop playing", game.Run("click 250 560", "frames 2", "screen"));
-        game.Run("click 250 560", "click 350 560", "frames 1");
-        Assert.Equal(0f, AudioListener.volume);
+        string muted = game.Run("click 250 560", "click 350 560", "frames 1", "screen");
+        Assert.Contains("\"All Sounds\" off", muted);
+        Assert.Contains("volume: 0", muted);
         Assert.Contains("Toggle 200,650 100x20 \"Music\"", game.Run("click 375 410", "seconds 1", "screen"));
         game.Launch();
         Assert.DoesNotContain("playing", game.Run("seconds 1", "screen"));

@@ -54,9 +54,10 @@ namespace UnityEngine
         {
             public string Kind, Text, TextureName;
             public Rect ScreenRect;
+            public bool? On;
             public override string ToString()
             {
-                return Kind + " " + ScreenRect + (Text != null ? " \"" + Text + "\"" : string.Empty) + (TextureName != null ? " " + TextureName : string.Empty);
+                return Kind + " " + ScreenRect + (Text != null ? " \"" + Text + "\"" : string.Empty) + (TextureName != null ? " " + TextureName : string.Empty) + (On == null ? string.Empty : On.Value ? " on" : " off");
             }
         }
 
@@ -85,10 +86,10 @@ namespace UnityEngine
             Vector3 b = matrix.MultiplyPoint(new Vector3(r.xMax + offset.x, r.yMax + offset.y, 0));
             return new Rect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Abs(b.x - a.x), Math.Abs(b.y - a.y));
         }
-        internal static Rect Record(string kind, Rect r, string text, Texture texture)
+        internal static Rect Record(string kind, Rect r, string text, Texture texture, bool? on = null)
         {
             Rect screen = ToScreen(r);
-            current.Add(new Element { Kind = kind, ScreenRect = screen, Text = text, TextureName = texture == null ? null : texture.name });
+            current.Add(new Element { Kind = kind, ScreenRect = screen, Text = text, TextureName = texture == null ? null : texture.name, On = on });
             return screen;
         }
         internal static bool Clicked(Rect screen)
@@ -106,7 +107,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text) { return Clicked(Record("Button", position, text, null)); }
         public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(Record("Button", position, text, Background(style))); }
         public static bool Button(Rect position, Texture image) { return Clicked(Record("Button", position, null, image)); }
-        public static bool Toggle(Rect position, bool value, string text) { return Clicked(Record("Toggle", position, text, null)) ? !value : value; }
+        public static bool Toggle(Rect position, bool value, string text) { return Clicked(Record("Toggle", position, text, null, value)) ? !value : value; }
         public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, null, image); }
         public static void BeginGroup(Rect position) { groups.Push(offset); offset = new Vector2(offset.x + position.x, offset.y + position.y); }
         public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position); }
