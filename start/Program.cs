@@ -136,8 +136,9 @@ namespace Start
             foreach (GameObject g in Engine.LiveObjects)
             {
                 char mark = g.name == "correctFlagDoodad(Clone)" ? 'v' : g.name == "unmarkedMineDoodad(Clone)" ? 'm' : g.name == "IncorrectFlagEffect" ? 'x' : ' ';
-                Vector3 at = mark == 'x' ? g.transform.position : mark != ' ' ? g.transform.parent.parent.position : Vector3.zero;
-                if (mark != ' ') marks[(Mathf.RoundToInt(at.x), Mathf.RoundToInt(at.z))] = mark;
+                if (mark == ' ') continue;
+                Vector3 at = mark == 'x' ? g.transform.position : g.transform.parent.parent.position;
+                marks[(Mathf.RoundToInt(at.x), Mathf.RoundToInt(at.z))] = mark;
             }
             for (int z = pz + 10; z >= pz - 4; z--)
             {
