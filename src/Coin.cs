@@ -46,7 +46,7 @@ public class Coin : ModelBehavior
             velocity += vectorToPlayer.normalized*attractionForce * Time.deltaTime;
         }
         
-        velocity.y += gravity * Time.deltaTime;
+        velocity.y -= gravity * Time.deltaTime;
         
         // Damping is per second rather than per frame. With 0.95, velocity keeps 95% after one
         // second at any frame rate.

@@ -130,9 +130,9 @@ public class Director : MonoBehaviour {
 		
 		//Check the forced spawns
 		//Trigger a spawn if there's pressure
-		if(zombiesToForceSpawn > 0) {
+		if(zombiesToForceSpawn > 0 && segment != null) {
 			// Forced spawns try once per frame and are only counted down when a den actually
-			// spawned.
+			// spawned; past the last segment they wait.
 			bool spawned = Level.Field().SpawnZombie(Mathf.Min(segment.maxZombieDifficulty, GameSettings.l.maxZombieDifficulty));
 			if(spawned) {						
 				zombiesToForceSpawn = Mathf.Max(zombiesToForceSpawn - 1, 0);

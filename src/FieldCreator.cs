@@ -142,12 +142,14 @@ public class FieldCreator : MonoBehaviour {
 		denList.Sort(delegate(ZombieDen a, ZombieDen b) {
 			if(a.SpawnScore() > b.SpawnScore()) {
 				return -1;
-			} else {
+			} else if(a.SpawnScore() < b.SpawnScore()) {
 				return 1;
+			} else {
+				return 0;
 			}
 		});
 		
-		if(denList[0].SpawnScore() > 0f) {
+		if(denList.Count > 0 && denList[0].SpawnScore() > 0f) {
 			denList[0].Activate(maxDifficulty);
 			return true;
 		} else {
@@ -220,7 +222,7 @@ public class FieldCreator : MonoBehaviour {
 			// around, blocked ones only obstructed tiles.
 			foreach(Vector2 n in neighbors) {
 				var neighbor = Level.Field().GetPlot(plot.X + n.x, plot.Y + n.y);
-				if(neighbor.isRevealed) {
+				if(neighbor != null && neighbor.isRevealed) {
 					if(!neighbor.isBlocked && neighbor.nearbyMines == 0) {
 						RevealNearbyNodes(neighbor.X, neighbor.Y, neighbor.nearbyMines != 0);
 					} else if(neighbor.isBlocked) {

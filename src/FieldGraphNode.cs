@@ -172,25 +172,25 @@ public class FieldGraphNode {
 
         if(py<y) {
             if(px<x) {
-                rootx = x - scale/2;
-                rooty = y - scale/2;
+                rootx = x - scale/2f;
+                rooty = y - scale/2f;
                 ondir = Dir.BR;
             }
             else {
-                rootx = x + scale/2;
-                rooty = y - scale/2;
+                rootx = x + scale/2f;
+                rooty = y - scale/2f;
                 ondir = Dir.BL;
             }
         }
         else {
             if(px<x) {
-                rootx = x - scale/2;
-                rooty = y + scale/2;
+                rootx = x - scale/2f;
+                rooty = y + scale/2f;
                 ondir = Dir.TR;
             }
             else {
-                rootx = x + scale/2;
-                rooty = y + scale/2;
+                rootx = x + scale/2f;
+                rooty = y + scale/2f;
                 ondir = Dir.TL;
             }
         }

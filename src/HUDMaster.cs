@@ -28,6 +28,7 @@ public class HUDMaster : MonoBehaviour
 		private ProgressIndicator progressIndicator;
 
 		public GUITexture vignette;
+		private GUITexture vignetteCopy;
 		
 		private void Start()
 		{
@@ -39,8 +40,7 @@ public class HUDMaster : MonoBehaviour
 			shotgunIndicator = (ShotgunIndicator)Object.Instantiate(shotgunIndicatorPrefab);
 			progressBackground = (SimpleIcon)Object.Instantiate(progressBackgroundPrefab);
 			progressIndicator = (ProgressIndicator)Object.Instantiate(progressIndicatorPrefab);
-			// The vignette copy is not kept, so Remove leaves it in the scene.
-			Object.Instantiate(vignette);
+			vignetteCopy = (GUITexture)Object.Instantiate(vignette);
 		}
 	
 		public void Remove()
@@ -53,6 +53,7 @@ public class HUDMaster : MonoBehaviour
 			Destroy(shotgunIndicator.gameObject);
 			Destroy(progressBackground.gameObject);
 			Destroy(progressIndicator.gameObject);
+			Destroy(vignetteCopy.gameObject);
 			Destroy(gameObject);
 		}
 		

@@ -50,9 +50,9 @@ public class HealthIndicator : SimpleIcon
 			
 			foreach(HealthIcon icon in tallies)
 			{
-				// Only the HealthIcon component is destroyed, not its GameObject.
-				Destroy(icon);
+				Destroy(icon.gameObject);
 			}
+			tallies.Clear();
 			
 			for(int i = 0; i < count; i++)
 			{

@@ -104,8 +104,8 @@ public class Inventory : MonoBehaviour {
 
 	public void TriggerRevealer() {
 		
-		// The nearest plot is looked up before the count check, so this needs a field and a player
-		// even when no revealer is held.
+		// With no player, as after death, there is no plot to use a revealer on.
+		if (Level.Player() == null) return;
 		Plot p = Level.Field().NearestPlot(Level.Player().transform.position);
 		if (counts[Item.Revealer] > 0) {
 			AdjustCount(Item.Revealer, -1);

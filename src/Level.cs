@@ -188,7 +188,7 @@ public class Level : MonoBehaviour
 					Zombie zombie = hit.collider.gameObject.GetComponent<Zombie>();
 			
 					cursor.ChangeCursor(Inventory.Item.Shotgun);
-					player.SetAttackTarget(zombie.transform);
+					if(zombie != null) player.SetAttackTarget(zombie.transform);
 					
 					if(zombie != null && shiftDetected) {
 						inventory.FireShotgun(zombie);
@@ -204,10 +204,10 @@ public class Level : MonoBehaviour
 			
 			
 				// The field ray runs even after a zombie hit, so the hovered plot still highlights
-				// and can still take a move click.
+				// and can still take a move click; only the zombie hit keeps the aim.
 				if(field.collider.Raycast(mouseRay, out hit, 100)) {
 					
-					player.ClearAttackTarget();
+					if(!didAttack) player.ClearAttackTarget();
 					Vector2 localPos = field.GlobalToGrid(hit.point);
 					
 					Plot plot = field.GetPlot(localPos.x, localPos.y);

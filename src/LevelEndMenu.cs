@@ -354,10 +354,8 @@ public class LevelEndMenu : BaseMenu
 				
 				GUI.Label(new Rect(0f,detailsRect.height/4f,detailsRect.width/2f,detailsRect.height/4f),"Time",detailsHeaderText);
 				
-				int minutes = Mathf.FloorToInt(Statistics.LevelGet(FloatStat.elapsedTime)/60);
-				// Here the remainder is rounded, so 119.6 seconds shows as 1:60; the Speed branch
-				// rounds first and then wraps, showing 2:00.
-				int seconds = Mathf.RoundToInt(Statistics.LevelGet(FloatStat.elapsedTime)%60f);
+				int minutes = Mathf.RoundToInt(Statistics.LevelGet(FloatStat.elapsedTime))/60;
+				int seconds = Mathf.RoundToInt(Statistics.LevelGet(FloatStat.elapsedTime))%60;
 				
 				GUI.Label(new Rect(detailsRect.width/2f,detailsRect.height/4f,detailsRect.width/2f,detailsRect.height/4f),minutes+":"+string.Format("{0:00}",seconds),detailsText);
 				
@@ -368,7 +366,7 @@ public class LevelEndMenu : BaseMenu
 				
 				GUI.Label(new Rect(0f,0f,detailsRect.width/2f,detailsRect.height/4f),"Time",talliesHeaderText);
 
-				int minutes = Mathf.FloorToInt(Statistics.LevelGet(FloatStat.elapsedTime)/60);
+				int minutes = Mathf.RoundToInt(Statistics.LevelGet(FloatStat.elapsedTime))/60;
 				int seconds = Mathf.RoundToInt(Statistics.LevelGet(FloatStat.elapsedTime));
 				seconds %= 60;
 				

@@ -62,8 +62,8 @@ public class Maestro : MonoBehaviour
     void LoadSong( Kind kind )
     {
 		string path = Application.dataPath;
-		if( path.Contains( "C:" ) )
-			path = "file:///" + path;
+		if( !path.Contains( "://" ) )
+			path = "file:///" + path.TrimStart( '/' );
 		
 		if( kind == Kind.Puzzle )
 		{

@@ -197,7 +197,7 @@ public class Player : Character {
 			} 
 		} else if (killerLocation.GetComponent<ZombieBlast>()) {
 			Statistics.Increment(IntStat.hitsByZombie);
-			Statistics.Increment(IntStat.hitsByRabbit);
+			Statistics.Increment(IntStat.hitsByMushroom);
 		} else if (killerLocation.GetComponent<MineBlast>()) {
 			Statistics.Increment(IntStat.hitsByMineRadius);
 		}

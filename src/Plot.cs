@@ -173,9 +173,8 @@ public class Plot : ModelBehavior
 			}
 			surfaceFeature = null;
 		}
-		// Any flag placed on a mine counts as Flagged, except the MineFlag set by Expose; on a
-		// non-mine it counts as Incorrect. Expose has already set Revealed, so the MineFlag falls
-		// to the Incorrect branch.
+		// Any flag placed on a mine counts as Flagged, except the MineFlag set by Expose, which
+		// keeps the Revealed status Expose has already set; on a non-mine it counts as Incorrect.
 		if(surfaceFeature is Flag)
 		{
 			CompletionStateChanged();
@@ -184,7 +183,7 @@ public class Plot : ModelBehavior
 				ChangeFlagStatus(FlagStatus.Flagged);
 				Level.GetComboSystem().MineFlag(transform.position);
 			}
-			else
+			else if(!(groundFeature is Mine))
 			{
 				ChangeFlagStatus(FlagStatus.Incorrect);
 			}

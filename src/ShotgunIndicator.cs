@@ -35,7 +35,7 @@ public class ShotgunIndicator : HidingIcon
 			while (count<currentRounds)
 			{
 				// Rounds are removed from the end, so the remaining tallies keep their positions.
-				Destroy(tallies[tallies.Count-1]);
+				Destroy(tallies[tallies.Count-1].gameObject);
 				tallies.RemoveAt(tallies.Count-1);
 				currentRounds--;
 			}

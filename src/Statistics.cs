@@ -349,7 +349,7 @@ public class Statistics
 			{
 				case "P1":
 					// In the fresh Level this count goes from 0 to 1. The running count comes from
-					// the JoinMax of levelP1Completed further down.
+					// the JoinSum of levelP1Completed further down.
 					Increment(IntStat.levelP1Completed);
 					Set(IntStat.levelP1BestStars, LevelGet(IntStat.stars));
 					Set(IntStat.levelP1BestMines, LevelGet(IntStat.minesCleared));
@@ -543,16 +543,15 @@ public class Statistics
 
 		//Joining user stats
 		JoinMax(IntStat.classicLevelCompleted);
-		// Completion counters merge with JoinMax rather than JoinSum, so Global keeps the highest
-		// per-level value seen.
-		JoinMax(IntStat.levelP1Completed);
-		JoinMax(IntStat.levelP2Completed);
-		JoinMax(IntStat.levelP3Completed);
-		JoinMax(IntStat.levelP4Completed);
-		JoinMax(IntStat.levelS1Completed);
-		JoinMax(IntStat.levelS2Completed);
-		JoinMax(IntStat.levelS3Completed);
-		JoinMax(IntStat.levelS4Completed);
+		// Completion counters merge with JoinSum, so Global counts every completion of a level.
+		JoinSum(IntStat.levelP1Completed);
+		JoinSum(IntStat.levelP2Completed);
+		JoinSum(IntStat.levelP3Completed);
+		JoinSum(IntStat.levelP4Completed);
+		JoinSum(IntStat.levelS1Completed);
+		JoinSum(IntStat.levelS2Completed);
+		JoinSum(IntStat.levelS3Completed);
+		JoinSum(IntStat.levelS4Completed);
 		JoinMax(IntStat.farthestLevelStarted);
 		JoinMax(IntStat.farthestLevelFinish);
 		JoinMax(IntStat.farthestLevelStartedOnEasy);

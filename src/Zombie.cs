@@ -85,6 +85,7 @@ public class Zombie : Character
 		if (distanceToPlayerSq > 400f)
 		{
 			Remove();
+			return;
 		}
 
 		CalculateZombieScore(distanceToPlayerSq);

@@ -36,6 +36,20 @@ public class FieldAndMoveTests
         Assert.Contains(Engine.LiveObjects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "10 Meters To Go");
         Assert.Contains(Engine.LiveObjects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "On Your Way!\n25% complete");
     }
+
+    [Fact]
+    public void ForcedSpawnsQueuedPastTheLastSegmentWait()
+    {
+        using Game game = new Game();
+        game.StartTestLevel();
+        Game.ClearMines();
+        game.WalkForward(5);
+        game.WalkForward(5);
+        Assert.Null(GameSettings.l.SegmentAt((int)Level.Player().transform.position.z));
+        Level.Director().zombiesToForceSpawn = 1;
+        Assert.DoesNotContain("exception", game.Run("frames 3"));
+        Assert.Equal(1, Level.Director().zombiesToForceSpawn);
+    }
 }
 
 public class EndOfLevelTests
@@ -78,6 +92,16 @@ public class EndOfLevelTests
 
 public class WinTests
 {
+    [Fact]
+    public void ASpeedLevelsTimeRoundsToWholeSecondsBeforeSplittingIntoMinutes()
+    {
+        using Game game = new Game();
+        game.StartLevel(540, 330);
+        game.DieOnAMine();
+        Statistics.Set(FloatStat.elapsedTime, 119.6f);
+        Assert.Contains("\"2:00\"", game.Run("seconds 2", "screen"));
+    }
+
     [Fact]
     public void SteppingOnTheHomeBaseWinsAndTheRecordShowsOnTheMenu()
     {
@@ -305,6 +329,8 @@ public class RadarTests
         List<Plot> near = Game.Plots.Where(p => (p.transform.position - at).magnitude < 4.5f && !p.isBlocked).ToList();
         Assert.Contains(near, p => p.GetGroundComponent<Mine>() != null);
         Assert.All(near, p => Assert.True(p.GetGroundComponent<Mine>() != null ? p.GetSurfaceComponent<MineFlag>() != null && !p.isRevealed : p.isRevealed));
+        Assert.All(near.Where(p => p.GetGroundComponent<Mine>() != null), p => Assert.Equal(Plot.FlagStatus.Revealed, p.flagStatus));
+        Assert.Equal(Game.Plots.Count(p => p.GetSurfaceComponent<MineFlag>() != null), Statistics.LevelGet(IntStat.minesRevealed));
         game.Run("key Backspace");
         Assert.Equal(0, Game.Inventory.counts[Inventory.Item.Revealer]);
     }
@@ -331,6 +357,18 @@ public class HealthTests
         next.SetSurfaceComponent(Level.Field().chunkRef.healthpackPowerupReference, false);
         game.WalkTo((int)next.X, (int)next.Y);
         Assert.Equal(3, Game.Inventory.counts[Inventory.Item.Health]);
+
+        SuicideZombie mushroom = (SuicideZombie)Level.Field().chunkRef.zombieReferences.First(z => z.kind == Zombie.Kind.Mushroom);
+        UnityEngine.Object.Instantiate(mushroom.blastPrefab, Level.Player().transform.position, Quaternion.identity);
+        game.Run("frames 2");
+        Assert.Equal(2, Game.Inventory.counts[Inventory.Item.Health]);
+        Assert.Equal(1, Statistics.LevelGet(IntStat.hitsByMushroom));
+        Assert.Equal(0, Statistics.LevelGet(IntStat.hitsByRabbit));
+
+        ((HealthIndicator)UnityEngine.Object.FindObjectOfType(typeof(HealthIndicator))).setTotalHealth(4);
+        string screen = game.Run("frames 1", "screen");
+        Assert.DoesNotContain("exception", screen);
+        Assert.Equal(4, screen.Split('\n').Count(l => l.Contains("heartFrames")));
     }
 }
 

@@ -73,6 +73,12 @@ public class FieldGraphNodeTests
         Assert.Same(placed[(7, -9)], FieldGraphNode.Root().GetNode(7, -9));
         FieldGraphNode.Root().AddNode(7, -9, second, false);
         Assert.Same(second, FieldGraphNode.Root().GetNode(7, -9));
+
+        FieldGraphNode.SetRoot(new FieldGraphNode(1, 0, 0));
+        FieldGraphNode.Root().AddNode(0, 0, placed[(0, 0)]);
+        FieldGraphNode.Root().AddNode(1, 1, second);
+        Assert.Same(placed[(0, 0)], FieldGraphNode.Root().GetNode(0, 0));
+        Assert.Same(second, FieldGraphNode.Root().GetNode(1, 1));
     }
 }
 
