@@ -99,7 +99,7 @@ public class FieldCreator : MonoBehaviour {
 	
 	public int GeneratedLength() {
 		PathChunk last = chunks[chunks.Count-1];
-		return (int)last.endY;
+		return last.endY;
 	}
 	
 	public PathChunk GetNearestChunk(Vector3 position) {

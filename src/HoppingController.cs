@@ -25,7 +25,7 @@ public class HoppingController : CharacterControllerBase
 
 	public void Update()
 	{
-		Zombie z = (Zombie)GetComponent<Zombie>();
+		Zombie z = GetComponent<Zombie>();
 	
 		// Contact only hurts while the zombie is not traveling, so the hop itself is harmless.
 		if (z.characterState == Character.CharacterState.Traveling)

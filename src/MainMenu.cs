@@ -249,7 +249,7 @@ public class MainMenu : BaseMenu {
     private float bounceAmount;
 
 	void OnGUI(){
-        screenScaleRatio=((float)Screen.width)/N_SCREENWIDTH;
+        screenScaleRatio=Screen.width/N_SCREENWIDTH;
         GUIUtility.ScaleAroundPivot(new Vector2(screenScaleRatio, screenScaleRatio), Vector2.one);
 
 		GUI.Label(new Rect(5,575,100,20),"v"+MAJORVERSION+"."+MINORVERSION);

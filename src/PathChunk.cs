@@ -100,7 +100,7 @@ public class PathChunk : MonoBehaviour
 		
 		// Ratio of mined plots to empty plots; with no empty plots the float division gives
 		// infinity or NaN.
-		return (float)mined.Count / (float)valid.Count; 
+		return (float)mined.Count / valid.Count; 
 	}
 	
 	
@@ -133,8 +133,8 @@ public class PathChunk : MonoBehaviour
 	}
 	
 	public void AddMinefield(float mineDensity) {
-		Plot min = Level.Field().GetPlot((int)(startXMin+startXMax)*0.5f, startY);
-		Plot max = Level.Field().GetPlot((int)(endXMin+endXMax)*0.5f, endY);
+		Plot min = Level.Field().GetPlot((startXMin+startXMax)*0.5f, startY);
+		Plot max = Level.Field().GetPlot((endXMin+endXMax)*0.5f, endY);
 		
 		// The first and last rows are excluded so the caps that get blocked never hold mines.
 		List<Plot> valid = ownedPlots.FindAll(delegate(Plot p) {return p.IsEmpty() && p.Y >= startY+0.5f && p.Y <= endY-0.5f; });
@@ -145,7 +145,7 @@ public class PathChunk : MonoBehaviour
 		// Decide which ones are allowed at this time
 		Powerup[] possiblePowerups;
 		// Apriori handling for low health
-		float healthRatio = (float)(Level.GetInventory().counts[Inventory.Item.Health] + Level.AvailableHealthPacks()) / (float)Level.GetInventory().maxCounts[Inventory.Item.Health];
+		float healthRatio = (float)(Level.GetInventory().counts[Inventory.Item.Health] + Level.AvailableHealthPacks()) / Level.GetInventory().maxCounts[Inventory.Item.Health];
 		
 		// Lower health makes a health-only pick likelier; at 25% health this branch wins about 75%
 		// of the time.

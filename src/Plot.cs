@@ -564,7 +564,7 @@ public class Plot : ModelBehavior
 		if(flagged == nearbyMines && revealed + flagged == total && nearbyMines > 0)
 		{
 			SpawnSparkles(nearbyMines);
-			Statistics.Max(IntStat.highestNumberSolved, (int)nearbyMines);
+			Statistics.Max(IntStat.highestNumberSolved, nearbyMines);
 			isCompleted = true;
 		}
 	}

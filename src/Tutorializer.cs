@@ -69,7 +69,7 @@ public class Tutorializer : MonoBehaviour
 	/// </summary>
 	public void AddTutorial<T>() where T : Tutorial
 	{
-		Tutorial tutorial = (Tutorial)gameObject.AddComponent<T>();
+		Tutorial tutorial = gameObject.AddComponent<T>();
 		tutorial.tutorializer = this;
 
 		tutorials.Add(tutorial);
