@@ -177,8 +177,7 @@ public class Director : MonoBehaviour {
 		}
 		float zombies = 0;
 		float score = 0;
-		var allZombs = Level.AllZombies();
-		foreach(Zombie z in allZombs) {
+		foreach(Zombie z in Level.AllZombies()) {
 			zombies += 1;
 			score += z.zombieScore;
 		}

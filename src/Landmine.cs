@@ -28,7 +28,6 @@ public class Landmine : SurfaceComponent
 		// 0.8 by default.
 		explodeTime = Time.time + mineTriggerDelay;
 		triggered = true;
-		AnimatedSpriteSheet sprite = model.GetComponent<AnimatedSpriteSheet>();
 
 		// Ensures an AudioSource exists before the place sound is assigned and played.
 		if(audio == null)

@@ -32,7 +32,7 @@ public class LineController : CharacterControllerBase
 		}
 
 		// The first GetNewTarget flips this value, so the starting direction is random.
-		headingLeft = (Random.value < 0.5) ? true : false;
+		headingLeft = Random.value < 0.5;
 	}
 
 	// Should we get a new target?

@@ -467,10 +467,9 @@ public class MainMenu : BaseMenu {
         Rect buttonRect=CenteredRect(x, y, 127, 68);
         if(buttonRect.Contains(new Vector2(Input.mousePosition.x/screenScaleRatio, N_SCREENHEIGHT-Input.mousePosition.y/screenScaleRatio))) {
             GUI.DrawTexture(CenteredRect(x+5f, y-52f, scoreBubble.width, scoreBubble.height), scoreBubble);
-			int mineScore = levelMines;
-			if (mineScore >= 0) {
+			if (levelMines >= 0) {
 				GUI.Label(CenteredRect(x+5f, y-52f, scoreBubble.width, scoreBubble.height), "Mines Cleared\n", scoreHeaderStyle);
-				GUI.Label(CenteredRect(x+5f, y-52f, scoreBubble.width, scoreBubble.height), "\n"+mineScore, scoreStyle);
+				GUI.Label(CenteredRect(x+5f, y-52f, scoreBubble.width, scoreBubble.height), "\n"+levelMines, scoreStyle);
 			} else if (levelBestTime <= 9999) {
 				GUI.Label(CenteredRect(x+5f, y-52f, scoreBubble.width, scoreBubble.height), "Fastest Time\n", scoreHeaderStyle);
 				string s = (levelBestTime < 9999) ? string.Format("{0}:{1:00}", levelBestTime/60, levelBestTime%60) : "--:--";

@@ -17,8 +17,8 @@ public class OptionsMenu : BaseMenu {
 	private float lastFrameTime = 0;
 	
 	void Start() {
-		MusicEnabled = PlayerPrefs.GetInt("MusicEnabled", 1) == 1 ? true : false;
-		SoundEnabled = PlayerPrefs.GetInt("SoundEnabled", 1) == 1 ? true : false;
+		MusicEnabled = PlayerPrefs.GetInt("MusicEnabled", 1) == 1;
+		SoundEnabled = PlayerPrefs.GetInt("SoundEnabled", 1) == 1;
 		
 		dimensions = new Vector2(Screen.width, 50f);
 		// Starts one panel height below the bottom edge, off screen, so the first show slides it

@@ -88,8 +88,7 @@ public class Pathfinder
     {
         if (path.Count > 0)
         {
-            Plot ret = path.Pop();
-            return ret;
+            return path.Pop();
         }
         return null;
     }

@@ -40,8 +40,7 @@ public class Repulsor : ModelBehavior
 		{
 			// Zombies only pick a new target on entering; zombies staying inside get no further
 			// push.
-			CharacterControllerBase temp =  zombie.GetComponent<CharacterControllerBase>();
-			temp.GetNewTarget();
+			zombie.GetComponent<CharacterControllerBase>().GetNewTarget();
 		}
 	}
 }
