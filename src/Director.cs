@@ -100,15 +100,15 @@ public class Director : MonoBehaviour {
 			}
 				
 			//Calculate size
-			nextMinWidth = Mathf.Max(s.minPathWidthModifier + GameSettings.g.level.pathWidthModifier, 4);
-			nextMaxWidth = Mathf.Min(s.maxPathWidthModifier + GameSettings.g.level.pathWidthModifier, 20);
+			nextMinWidth = Mathf.Max(s.minPathWidthModifier + GameSettings.g.level.pathWidthModifier, GameSettings.minPathWidth);
+			nextMaxWidth = Mathf.Min(s.maxPathWidthModifier + GameSettings.g.level.pathWidthModifier, GameSettings.maxPathWidth);
 			nextMaxWidth = Mathf.Max(nextMaxWidth, nextMinWidth);
 				
 			//Calculate density modifiers from segments
 			mineDensity = Mathf.Min(new float [] {
 				(s.mineDensityModifier + GameSettings.l.baseMineDensity) * difficulty,
 				GameSettings.l.maxMineDensity,
-				1
+				GameSettings.maxMineDensity
 			});
 			//Applying curve to mine density, to make initial growth steeper and then tail
 			nextMineDensity = 0.6f - Mathf.Pow(0.77f-0.77f*mineDensity, 2f);

@@ -44,14 +44,14 @@ public class FacingSprite : MonoBehaviour
         Vector3 rotation = Camera.mainCamera.transform.rotation.eulerAngles;
 
         // X: The amount we move down the screen is the Tangent of the rotation angle, times the object height.
-        float offset = Mathf.Tan(0.01745329222222f * rotation.x) * heightOffset;
+        float offset = Mathf.Tan(Mathf.Deg2Rad * rotation.x) * heightOffset;
 
         // Y: The amount we move in X is the component of the Y rotation parallel to the plane.
         // Amount we move in Z is the component perpendicular to the plane.
         transform.localPosition =
-            new Vector3(Mathf.Sin(0.01745329222222f * rotation.y) * offset,
+            new Vector3(Mathf.Sin(Mathf.Deg2Rad * rotation.y) * offset,
                                    0.0f,
-                                   Mathf.Cos(0.01745329222222f * rotation.y) * offset);
+                                   Mathf.Cos(Mathf.Deg2Rad * rotation.y) * offset);
         // Scale is on local X and Y because the billboard quad lies in the XY plane, unlike tiles,
         // which lie in XZ.
         transform.localScale = new Vector3(xScale, yScale, 1.0f);
