@@ -26,9 +26,9 @@ public class DoodadHolder : ModelBehavior
 			if (shade > 1) {
 				shade = 1;
 			}
-			Color test = model.renderer.material.GetColor("_TintAndAlpha");
-			test.a = shade;
-			model.renderer.material.SetColor("_TintAndAlpha", test);
+			Color tint = model.renderer.material.GetColor("_TintAndAlpha");
+			tint.a = shade;
+			model.renderer.material.SetColor("_TintAndAlpha", tint);
 		}
 	}
 	

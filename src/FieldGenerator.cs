@@ -112,7 +112,7 @@ public class FieldGenerator {
                 scanners.Add(startPlot, scannerStart);
 
                 PlotScanner currentPlot = scannerStart;
-                bool gg = false;
+                bool unreachable = false;
 
                 // This is a greedy walk. Of all scanners still marked dirty, the one closest to
                 // endPlot is scanned next. If none is left, the goal cannot be reached by
@@ -137,7 +137,7 @@ public class FieldGenerator {
                     }
 
                     if(nextPlot == null) {
-                        gg = true;
+                        unreachable = true;
                         break;
                     }
 
@@ -146,7 +146,7 @@ public class FieldGenerator {
 
                 // Rejecting undoes the mine and its neighbour counts and keeps d unchanged, so the
                 // next plot is tried as a replacement.
-                if(gg) {
+                if(unreachable) {
                     //this mine layout was not OK, need to remove this mine and try again
                     p.SetGroundComponent(null, false);
                     foreach(Plot plt in Level.Field().GetNearbyNodes(p.X, p.Y)) {

@@ -6,7 +6,7 @@ using System.Collections;
  */
 public class FirstHitTutorial : Tutorial
 {
-	GameObject ammoModel;
+	GameObject hitModel;
 	float cycleTime = 2;
 	float currentCycleTime = 0;
 	
@@ -32,7 +32,7 @@ public class FirstHitTutorial : Tutorial
 	public override void StartTutorial()
 	{
 		Playtomic.Log.CustomMetric("FirstHitTutorial_start","tutorials");
-		ammoModel = (GameObject)Instantiate(tutorializer.firstHitModel);
+		hitModel = (GameObject)Instantiate(tutorializer.firstHitModel);
 		started = true;
 	}
 	
@@ -41,7 +41,7 @@ public class FirstHitTutorial : Tutorial
 	 */
 	public override void EndTutorial()
 	{
-		Destroy(ammoModel);
+		Destroy(hitModel);
 		finished = true;
 		Playtomic.Log.CustomMetric("FirstHitTutorial_end","tutorials");
 	}
@@ -72,7 +72,7 @@ public class FirstHitTutorial : Tutorial
 			float modelAngle = currentCycleTime/cycleTime * Mathf.PI;
 			
 			// The health icon swings between x 0.05 and 0.10.
-			ammoModel.transform.position = new Vector3(Mathf.Sin(modelAngle) * 0.05f + 0.05f, 0, 0);
+			hitModel.transform.position = new Vector3(Mathf.Sin(modelAngle) * 0.05f + 0.05f, 0, 0);
 
 			yield return null;
 		}

@@ -61,9 +61,9 @@ public class FirstZombieTutorial : Tutorial
 		// The description menu stays up until its Okay button is pressed or the tutorial is
 		// cancelled.
 		WaitMenu zombieDesc = gameObject.AddComponent<WaitMenu>();
-		zombieDesc.drawMenuFunction = ZombieDesciber;
+		zombieDesc.drawMenuFunction = ZombieDescriber;
 		
-		while(zombieDesc.IsFinsihed() == false && canceled == false)
+		while(zombieDesc.IsFinished() == false && canceled == false)
 		{
 			yield return null;
 		}
@@ -88,7 +88,7 @@ public class FirstZombieTutorial : Tutorial
 	/**
 	 * Ask player for input.
 	 */
-	bool ZombieDesciber()
+	bool ZombieDescriber()
 	{
 		bool clicky = false;
 		float menuWidth = 150f;

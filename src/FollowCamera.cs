@@ -71,17 +71,16 @@ public class FollowCamera : MonoBehaviour {
             dt = this.transform.position - triggerPosition;
         }
 
-        // This holds the plain distance, not its square, and is compared against unsquared limits.
-        float sqrDist = dt.magnitude;
+        float distance = dt.magnitude;
         float p;
-        if(sqrDist < screenshakeInnerDistance) {
+        if(distance < screenshakeInnerDistance) {
             p = 1;
         }
-        else if(sqrDist > screenshakeOuterDistance) {
+        else if(distance > screenshakeOuterDistance) {
             p = 0;
         }
         else {
-            p = ((sqrDist - screenshakeInnerDistance)/(screenshakeOuterDistance - screenshakeInnerDistance));
+            p = ((distance - screenshakeInnerDistance)/(screenshakeOuterDistance - screenshakeInnerDistance));
             p = 1-p;
         }
 

@@ -58,9 +58,9 @@ public class Pathfinder
 
         // Walks bestPrev links back from the goal; pushing onto a stack turns that into
         // start-first order for Next.
-        for (Node path = FindPath(field, startPlot, endPlot, maxDepth); path != null; path = path.bestPrev)
+        for (Node node = FindPath(field, startPlot, endPlot, maxDepth); node != null; node = node.bestPrev)
         {
-            Plot plot = field.GetPlot(path.x, path.y);
+            Plot plot = field.GetPlot(node.x, node.y);
             
             // Ignore the start, unless it's the only plot.
             if (plot != startPlot || plot == endPlot)

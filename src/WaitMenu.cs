@@ -11,7 +11,7 @@ public class WaitMenu : MonoBehaviour
 	/// <summary>
 	/// Reports the value returned by the last draw call; it stays false until OnGUI has run once.
 	/// </summary>
-	public bool IsFinsihed()
+	public bool IsFinished()
 	{
 		return finished;
 	}
