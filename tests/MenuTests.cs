@@ -18,7 +18,7 @@ public class MenuTests
     }
 }
 
-public class MenuJobTests
+public class MenuButtonTests
 {
     [Fact]
     public void LevelButtonsShowStarsAndTheirRecordOnHover()

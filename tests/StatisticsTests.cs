@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class StatisticsJobTests
+public class StatisticsTests
 {
     [Fact]
     public void LevelCountersJoinIntoTotalsAndStatsAreSubmittedToKongregate()
